@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class LoadingStartScene : MonoBehaviour
+{
+    public string loadingScene;
+
+    void Awake()
+    {
+        Loading.sceneName = loadingScene;
+    }
+}

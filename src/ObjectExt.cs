@@ -1,0 +1,10 @@
+using System;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+public static class ObjectExt {
+	
+	public static T Instantiate<T>(T source) {
+		return source;
+	}
+}

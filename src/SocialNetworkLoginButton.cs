@@ -1,0 +1,23 @@
+using ObreDor.Social;
+using UnityEngine;
+
+public class SocialNetworkLoginButton : MonoBehaviour
+{
+    public SocialNetworkEnum socialNetwork;
+
+    public void OnClick()
+    {
+        SocialNetworkManager.ChooseSocialNetwork(socialNetwork);
+        ISocialNetwork social = SocialNetworkManager.CurrentSocial;
+
+        if (social.IsInitialized)
+        {
+            social.Login();
+        }
+        else
+        {
+            social.Initialized += network => { network.Login(); };
+            social.Init();
+        }
+    }
+}
