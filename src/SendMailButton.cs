@@ -16,7 +16,7 @@ public class SendMailButton : MonoBehaviour
 
         var uid = PlayerInfo.UID;
 
-        var version = BundleUtilities.BundleVersion;
+        var version = CurrentBundle.version;
 
         var subject = Localization.Get("EmailSubjectKey");
 

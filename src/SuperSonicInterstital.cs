@@ -6,11 +6,13 @@ public class SuperSonicInterstital : IInterstitialAds {
     /// Stays false until the SDK raises an availability event. Each event overwrites it.
     /// </summary>
     private bool available;
+    private Action closeCallback;
 
     public SuperSonicInterstital(string key)
     {
         Supersonic.Agent.initInterstitial(key, PlayerInfo.UID);
         SupersonicEvents.onInterstitialAvailabilityEvent += ISAvailability;
+        SupersonicEvents.onInterstitialCloseEvent += ISClose;
     }
     
     
@@ -20,6 +22,11 @@ public class SuperSonicInterstital : IInterstitialAds {
         available = obj;
     }
 
+    void ISClose()
+    {
+        closeCallback.CallCallback();
+    }
+
     public bool CanShow()
     {
         return available;
@@ -27,6 +34,7 @@ public class SuperSonicInterstital : IInterstitialAds {
 
     public void Show(Action callback)
     {
+        closeCallback = callback;
         Supersonic.Agent.showInterstitial();
     }
 }

@@ -1,7 +1,6 @@
 using UnityEngine;
 using ObreDor.Configurator;
 using ObreDor.Configurator.Fields;
-using ObreDor.ConfiguratorUnity.FieldTypes;
 
 public class SupersonicInitializer : MonoBehaviour
 {

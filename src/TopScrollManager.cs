@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using ObreDor;
 using ObreDor.Social;
 using UnityEngine;
 using UnityEngine.UI;
