@@ -227,7 +227,7 @@ public static class SerializationExt
 		var list = value as List<object>;
 		foreach(var val in list)
 		{
-			resList.Add(val);
+			resList.Add(Convert.ChangeType(val, GetBaseType(type)));
 		}
 		return resList;
 	}
@@ -253,13 +253,13 @@ public static class SerializationExt
 		{
 			resvalue = Convert.ChangeType(value, type);
 		}
-		else if(type == typeof(ObscuredInt) && value is System.Int64)
+		else if(type == typeof(ObscuredInt) && (value is System.Int64 || value is int))
 		{
 			var tmp = Convert.ToInt32(value);
 			ObscuredInt res = tmp;
 			resvalue = res;
 		}
-		else if(type.IsEnum && value is System.Int64)
+		else if(type.IsEnum && (value is System.Int64 || value is int))
 		{
 			resvalue = Enum.ToObject(type, value);
 		}
@@ -274,21 +274,21 @@ public static class SerializationExt
 			ObscuredBool res = (bool)value;
 			resvalue = res;
 		}
-		else if(type==typeof(Vector3) && value is List<object>)
+		else if(type==typeof(Vector3) && value is System.Collections.IList)
 		{
-			var list = value as List<object>;
+			var list = (System.Collections.IList)value;
 			resvalue = new Vector3(Convert.ToSingle(list[0]), Convert.ToSingle(list[1]), Convert.ToSingle(list[2]));
 		}
-		else if(type==typeof(Quaternion) && value is List<object>)
+		else if(type==typeof(Quaternion) && value is System.Collections.IList)
 		{
-			var list = value as List<object>;
+			var list = (System.Collections.IList)value;
 			resvalue = new Quaternion(Convert.ToSingle(list[0]), Convert.ToSingle(list[1]), Convert.ToSingle(list[2]), Convert.ToSingle(list[3]));
 		}
 
-		else if(type.IsArray && value is List<object>)
+		else if(type.IsArray && value is System.Collections.IList)
 		{
 			var itemType = type.GetElementType();
-			if(itemType.IsPrimitive)
+			if(itemType.IsPrimitive || itemType == typeof(string))
 			{
 				var list = (System.Collections.IList)value;
 				var arr = Array.CreateInstance(itemType, list.Count);
@@ -326,7 +326,7 @@ public static class SerializationExt
 			if(typeof(ISerializable).IsAssignableFrom(inner))
 			{
 				System.Collections.IList resList  = (System.Collections.IList)Activator.CreateInstance(type);
-				var list = value as List<object>;
+				var list = value as System.Collections.IList;
 				if(list!=null)
 				{
 					foreach(Dictionary<string, object> dict in list)

@@ -6,8 +6,10 @@ namespace UnityEngine
 {
     public class Component : Object
     {
-        internal GameObject go;
-        internal bool awoken, started, running;
+        internal GameObject go { get; set; }
+        internal bool awoken { get; set; }
+        internal bool started { get; set; }
+        internal bool running { get; set; }
 
         public GameObject gameObject
         {

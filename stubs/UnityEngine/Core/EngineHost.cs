@@ -68,6 +68,11 @@ namespace UnityEngine
 
         public static void Reset()
         {
+            foreach (var g in objects)
+            {
+                g.destroyed = true;
+                foreach (var c in g.components) c.destroyed = true;
+            }
             objects.Clear();
             destroys.Clear();
             assets.Clear();

@@ -10,7 +10,8 @@ namespace UnityEngine
     public class Object
     {
         string _name;
-        internal bool destroyed;
+        // Properties, not fields: a field reflection over game objects (saving, cloning) must not see.
+        internal bool destroyed { get; set; }
 
         public virtual string name
         {
