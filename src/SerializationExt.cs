@@ -145,7 +145,7 @@ public static class SerializationExt
 				}
 			}
 
-			if(fieldType.IsArray && typeof(ISerializable).IsAssignableFrom(fieldType.GetElementType()))
+			if(fieldType.IsArray && typeof(ISerializable).IsAssignableFrom(fieldType.GetElementType()) && fi.GetValue(obj) != null)
 			{
 				var arr = fi.GetValue(obj) as Array;
 				var list = new List<Dictionary<string, object>>();

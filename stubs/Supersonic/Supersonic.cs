@@ -1,6 +1,6 @@
 // Stand-in for the Supersonic ads SDK: no network. init… makes that ad kind available on the next frame
 // (interstitial: raising its availability event); show… of an available kind raises its event on the next
-// frame (interstitial: close; rewarded video: rewarded). Other calls are logged.
+// frame (interstitial: close; rewarded video: rewarded). Other calls and the interstitial key are logged.
 using System;
 using UnityEngine;
 
@@ -63,6 +63,7 @@ public class Supersonic : SupersonicIAgent
 
     public void initInterstitial(string appKey, string userId)
     {
+        Debug.Log("Supersonic interstitial " + appKey);
         EngineHost.NextFrame(() =>
         {
             interstitial = true;

@@ -92,6 +92,8 @@ namespace UnityEngine
             SystemLanguage = SystemLanguage.English;
             IsPlaying = true;
             Application.loadedLevelName = "";
+            Gizmos.matrix = Matrix4x4.identity;
+            Gizmos.color = Color.white;
         }
 
         static void Frame(float length)
