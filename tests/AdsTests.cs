@@ -131,6 +131,9 @@ public class AdsTests : GameTest
         Assert.Equal("YOUR_UNITY_ADS_" + os + "_GAME_ID", v.unityAdsKey);
         Assert.True(Logged("Supersonic interstitial YOUR_SUPERSONIC_" + os + "_APP_KEY"));
         Assert.True(VideoManager.CanShowVideo() && InterstitialAdsManager.CanShow());
+        EngineHost.PauseApplication(true);
+        EngineHost.PauseApplication(false);
+        Assert.True(Logged("Supersonic pause") && Logged("Supersonic resume"));
     }
 
     [Fact]
