@@ -79,8 +79,8 @@ namespace ObreDor.MiniJSON
 		{
 			if (value == null)
 				writer.WriteNullValue();
-			else if (value is string || value is char)
-				writer.WriteStringValue(value.ToString());
+			else if (value is string)
+				writer.WriteStringValue((string)value);
 			else if (value is bool)
 				writer.WriteBooleanValue((bool)value);
 			else if (value is IDictionary)
@@ -103,11 +103,9 @@ namespace ObreDor.MiniJSON
 			// float is written in its shortest form, so it reads back equal.
 			else if (value is float)
 				writer.WriteNumberValue((float)value);
-			else if (value is double || value is decimal)
-				writer.WriteNumberValue(Convert.ToDouble(value));
-			else if (value is ulong)
-				writer.WriteNumberValue((ulong)value);
-			else if (value is int || value is long || value is uint || value is short || value is ushort || value is byte || value is sbyte)
+			else if (value is double)
+				writer.WriteNumberValue((double)value);
+			else if (value is int || value is long)
 				writer.WriteNumberValue(Convert.ToInt64(value));
 			else
 				writer.WriteStringValue(value.ToString());

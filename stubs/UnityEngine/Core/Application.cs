@@ -48,14 +48,8 @@ namespace UnityEngine
         internal static double now, real;
 
         public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
         public static float timeScale { get; set; } = 1f;
-        public static int frameCount { get; internal set; }
-
-        public static float time
-        {
-            get { return (float)now; }
-        }
+        internal static int frameCount;
 
         public static float realtimeSinceStartup
         {
@@ -119,25 +113,6 @@ namespace UnityEngine
         public static void SetString(string key, string value)
         {
             values[key] = value;
-        }
-
-        public static bool HasKey(string key)
-        {
-            return values.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            values.Remove(key);
-        }
-
-        public static void DeleteAll()
-        {
-            values.Clear();
-        }
-
-        public static void Save()
-        {
         }
     }
 }

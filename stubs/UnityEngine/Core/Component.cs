@@ -96,10 +96,5 @@ namespace UnityEngine
         {
             return EngineHost.StartRoutine(this, routine);
         }
-
-        public void StopAllCoroutines()
-        {
-            EngineHost.StopRoutines(this);
-        }
     }
 }

@@ -85,7 +85,7 @@ namespace UnityEngine
             Log.Clear();
             InstalledPackages.Clear();
             Time.now = Time.real = 0;
-            Time.deltaTime = Time.unscaledDeltaTime = 0;
+            Time.deltaTime = 0;
             Time.frameCount = 0;
             Time.timeScale = 1;
             Platform = RuntimePlatform.LinuxPlayer;
@@ -99,7 +99,6 @@ namespace UnityEngine
         static void Frame(float length)
         {
             Time.frameCount++;
-            Time.unscaledDeltaTime = length;
             Time.deltaTime = length * Time.timeScale;
             Time.now += Time.deltaTime;
             Time.real += length;

@@ -19,7 +19,6 @@ namespace UnityEngine
 
         public Plane(Vector3 inNormal, Vector3 inPoint) { n = inNormal.normalized; dist = -Vector3.Dot(n, inPoint); }
 
-        public Vector3 normal { get { return n; } }
         public float distance { get { return dist; } }
 
         // False when the ray is parallel to the plane or the plane is behind it.
@@ -59,12 +58,6 @@ namespace UnityEngine
             Vector3 a = min, b = max;
             SetMinMax(new Vector3(Mathf.Min(a.x, p.x), Mathf.Min(a.y, p.y), Mathf.Min(a.z, p.z)),
                 new Vector3(Mathf.Max(b.x, p.x), Mathf.Max(b.y, p.y), Mathf.Max(b.z, p.z)));
-        }
-
-        public void Encapsulate(Bounds b)
-        {
-            Encapsulate(b.min);
-            Encapsulate(b.max);
         }
 
         public override string ToString() { return "Center: " + c + ", Extents: " + e; }

@@ -35,7 +35,6 @@ namespace UnityEngine
         public Vector3[] normals { get { return Get(n); } set { n = Set(value); } }
         public Vector2[] uv { get { return Get(uv0); } set { uv0 = Set(value); } }
         public Vector2[] uv2 { get { return Get(uv1); } set { uv1 = Set(value); } }
-        public Color[] colors { get { return Get(col); } set { col = Set(value); } }
         public Vector4[] tangents { get { return Get(tan); } set { tan = Set(value); } }
         public BoneWeight[] boneWeights { get { return Get(bw); } set { bw = Set(value); } }
         public Matrix4x4[] bindposes { get { return Get(bp); } set { bp = Set(value); } }

@@ -10,15 +10,7 @@ namespace UnityEngine
         {
             string line = message == null ? "Null" : message.ToString();
             Console.WriteLine(line);
-            lock (EngineHost.Log)
-            {
-                EngineHost.Log.Add(line);
-            }
-        }
-
-        public static void LogWarning(object message)
-        {
-            Log(message);
+            EngineHost.Log.Add(line);
         }
 
         public static void LogError(object message)
