@@ -59,7 +59,7 @@ public class LaikaConfig : MonoBehaviour
         Task<ParseConfig> fetchConfig = ParseConfig.GetAsync();
         // Continue on the main thread, where ObscuredPrefs is written.
         fetchConfig.OnMainThread().Then(t => {
-            if (!t.IsCompleted) {
+            if (t.IsFaulted || t.IsCanceled) {
                 return;
             }
             // Stored in local time to match the DateTime.Now comparison in Start.

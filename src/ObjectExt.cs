@@ -4,7 +4,7 @@ using Object = UnityEngine.Object;
 
 public static class ObjectExt {
 	
-	public static T Instantiate<T>(T source) {
-		return source;
+	public static T Instantiate<T>(T source) where T : Object {
+		return Object.Instantiate(source);
 	}
 }

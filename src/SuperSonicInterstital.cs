@@ -24,7 +24,9 @@ public class SuperSonicInterstital : IInterstitialAds {
 
     void ISClose()
     {
-        closeCallback.CallCallback();
+        Action callback = closeCallback;
+        closeCallback = null;
+        callback.CallCallback();
     }
 
     public bool CanShow()

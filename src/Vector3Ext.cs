@@ -3,7 +3,7 @@ using UnityEngine;
 public static class Vector3Ext {
 
 	/// <summary>
-	/// Rotates vector by angle around the Y axis
+	/// Rotates vector by angle around the Y axis through pivot
 	/// </summary>
 	static public Vector3 RotateAround(this Vector3 v, Vector3 pivot, float angle)
 	{
@@ -11,6 +11,6 @@ public static class Vector3Ext {
 		// x' = x*cos(theta) + z*sin(theta)
 		// z' = -x*sin(theta) + z*cos(theta)
 		Quaternion q  = Quaternion.AngleAxis(angle, Vector3.up);
-		return q * v;
+		return pivot + q * (v - pivot);
 	}
 }

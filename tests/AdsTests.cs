@@ -173,6 +173,13 @@ public class AdsTests : GameTest
         InterstitialAdsManager.ShowInterstitial(() => closed++);
         EngineHost.RunFrames(1);
         Assert.Equal(1, closed);
+        UnityEngine.Object.Destroy(go);
+        EngineHost.RunFrames(1);
+        new GameObject("Ads again").AddComponent<InterstitialAdsManager>();
+        EngineHost.RunFrames(2);
+        InterstitialAdsManager.ShowInterstitial(() => { });
+        EngineHost.RunFrames(1);
+        Assert.Equal(1, closed);
     }
 
     [Theory]

@@ -93,12 +93,15 @@ public class GameStateTests : GameTest
     [InlineData(-1, true)]
     [InlineData(1, false)]
     [InlineData(13, true)]
-    public void ConfigFetchedAtMostEveryTwelveHours(int hoursAgo, bool fetched)
+    [InlineData(-1, false, "missing.json")]
+    public void ConfigFetchedAtMostEveryTwelveHours(int hoursAgo, bool fetched, string data = null)
     {
         var stored = hoursAgo < 0 ? "" : DateTime.Now.AddHours(-hoursAgo).ToString();
         PlayerPrefs.SetString(Update, stored);
+        Environment.SetEnvironmentVariable("PARSE_DATA_FILE", data);
         new GameObject("Config").AddComponent<LaikaConfig>();
         EngineHost.RunFrames(2);
+        Environment.SetEnvironmentVariable("PARSE_DATA_FILE", null);
         Assert.Equal(fetched, PlayerPrefs.GetString(Update) != stored);
     }
 

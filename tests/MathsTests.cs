@@ -131,7 +131,7 @@ public class MathsTests : GameTest
         int[] t;
         MathX.GenerateTriangles(3, 2, out t);
         Assert.Equal(new[] { 0, 1, 2, 1, 3, 2, 4, 5, 6, 5, 7, 6 }, t);
-        Near(new Vector3(0, 0, -1), Vector3.right.RotateAround(Vector3.zero, 90));
+        Near(new Vector3(1, 0, -1), new Vector3(2, 0, 0).RotateAround(Vector3.right, 90));
     }
 
     [Fact]
@@ -183,6 +183,9 @@ public class MathsTests : GameTest
         Assert.True(Logged("Gizmos.DrawWireCube (4.0, 5.0, 6.0)"));
         EngineHost.InstalledPackages.Add("x.y");
         Assert.True(UnityExtensions.IsAppInstalled("x.y"));
+        var o = new GameObject("o");
+        var copy = ObjectExt.Instantiate(o);
+        Assert.True(copy && copy != o);
         Assert.False(UnityExtensions.IsAppInstalled("x.z"));
         Result<int> got = null;
         Assert.False(new Result<string>("v").HandleError<int>(r => got = r));

@@ -115,6 +115,9 @@ public class WindowsTests : GameTest
         Assert.Same(e2, Windows.GetLastWindow());
         Assert.Equal(1, Windows.GetCountCreated());
         Assert.Equal("Lost", Labels(e2)[1]);
+        var l2 = LoadingWindow.Show();
+        LoadingWindow.Hide();
+        Assert.NotSame(l2, LoadingWindow.Show());
     }
 
     [Fact]

@@ -22,6 +22,7 @@ namespace ObreDor
         {
             if(loadingWindow == null) return;
             loadingWindow.Hide();
+            loadingWindow = null;
         }
 
         /// <summary>
