@@ -69,6 +69,16 @@ public static class Host
                 tops.prefab.ScoreLabel = Child(tops.prefab.gameObject, "Score").AddComponent<Text>();
                 tops.prefab.playersIcon = Child(tops.prefab.gameObject, "Icon").AddComponent<RawImage>();
             }
+            else if (type == WindowType.InviteUsers)
+            {
+                var invites = root.AddComponent<InviteScrollManager>();
+                invites.scrollview = Child(root, "Scroll").AddComponent<DynamicScrollView>();
+                invites.scrollview.scrollDelegate = invites;
+                invites.prefab = EngineHost.NewPrefab("InviteItem").AddComponent<SocialPlayerInviteItem>();
+                invites.prefab.PlayerNameLabel = Child(invites.prefab.gameObject, "Name").AddComponent<Text>();
+                invites.prefab.playersIcon = Child(invites.prefab.gameObject, "Icon").AddComponent<RawImage>();
+                invites.prefab.inviteButton = Child(invites.prefab.gameObject, "Invite").AddComponent<InviteSocialFriendButton>();
+            }
             EngineHost.RegisterAsset(WindowPaths[(int)type], root);
         }
     }

@@ -170,28 +170,27 @@ public class SocialTests : GameTest
     }
 
     [Fact]
-    public void InviteHidesButtonOnlyForFriendNotInGame()
+    public void InviteWindowListsFriendsNotInGameAndInvitesOne()
     {
-        var s = LogIn();
-        var players = new List<SocialPlayer>();
-        s.GetFriendsNotInGame(r => players.Add(r.value[0]));
-        s.GetFriendsInGame(r => players.Add(r.value[0]));
+        LogIn();
+        WindowsTests.Open();
+        var m = Windows.Show(WindowType.InviteUsers).GetComponent<InviteScrollManager>();
+        EngineHost.RunFrames(2);
+        var items = m.scrollview.currentItems.Select(g => g.GetComponent<SocialPlayerInviteItem>()).ToList();
+        Assert.Equal(new[] { "Maria Sokolova https://example.com/vk/4.jpg", "Pavel Kuznetsov https://example.com/vk/5.jpg" },
+            items.Select(i => i.PlayerNameLabel.text + " " + i.playersIcon.texture.name));
+        items[0].inviteButton.SendMessage("OnClick");
         EngineHost.RunFrames(1);
-        var items = players.Select(p =>
-        {
-            var g = new GameObject("Item");
-            var i = g.AddComponent<SocialPlayerInviteItem>();
-            i.PlayerNameLabel = Child(g, "Name").AddComponent<Text>();
-            i.playersIcon = Child(g, "Icon").AddComponent<RawImage>();
-            i.inviteButton = Child(g, "Invite").AddComponent<InviteSocialFriendButton>();
-            i.Init(p);
-            i.inviteButton.SendMessage("OnClick");
-            return i;
-        }).ToList();
-        EngineHost.RunFrames(1);
-        Assert.Equal("Maria Sokolova", items[0].PlayerNameLabel.text);
-        Assert.Equal("https://example.com/vk/4.jpg", items[0].playersIcon.texture.name);
         Assert.Equal(new[] { false, true }, items.Select(i => i.inviteButton.gameObject.activeSelf));
+    }
+
+    [Fact]
+    public void InviteWindowLoggedOutOpensErrorWindow()
+    {
+        WindowsTests.Open();
+        Windows.Show(WindowType.InviteUsers);
+        EngineHost.RunSeconds(1.2f);
+        Assert.Equal("Error", WindowsTests.Labels(Windows.GetLastWindow())[0]);
     }
 
     [Fact]

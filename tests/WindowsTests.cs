@@ -68,10 +68,10 @@ public class WindowsTests : GameTest
         Open();
         var a = Windows.Show(WindowType.Settings);
         var click = new GameObject("Button");
-        click.AddComponent<ShowWindowOnClick>().window = WindowType.InviteUsers;
+        click.AddComponent<ShowWindowOnClick>().window = WindowType.OkCancel;
         click.SendMessage("OnClick");
         var b = Windows.GetLastWindow();
-        Assert.Equal(WindowType.InviteUsers, b.GetWindowType());
+        Assert.Equal(WindowType.OkCancel, b.GetWindowType());
         Assert.Equal(new[] { 21, 22 }, new[] { a.canvas.sortingOrder, b.canvas.sortingOrder });
         Assert.False(a.raycaster.enabled);
         Assert.True(b.raycaster.enabled);
