@@ -50,9 +50,13 @@ public class GameOverContinueController : MonoBehaviour {
             reviveButton.gameObject.SetActive(false);
             otherButtons.gameObject.SetActive(true);
 
-            // Disabling the component stops Update, so the countdown never runs; the buttons are
-            // already switched here.
-            enabled = false;
+            // Stopping the countdown keeps Update from switching the buttons; they are already
+            // switched here.
+            timeSpend = false;
+        }
+        else {
+            reviveButton.gameObject.SetActive(true);
+            otherButtons.gameObject.SetActive(false);
         }
 
         timer = 0;
@@ -65,7 +69,7 @@ public class GameOverContinueController : MonoBehaviour {
     private void CurrentSocialOnLoggedIn(ISocialNetwork socialNetwork)
     {
         // Unity's == reports destroyed objects as null, so an event arriving late does nothing.
-        if (gameObject == null) {
+        if (this == null) {
             return;
         }
 
@@ -74,7 +78,7 @@ public class GameOverContinueController : MonoBehaviour {
         // Both requests fill the same slots, so whichever answer arrives last is what is shown.
         InstancePool.Get<ServerLeaderboards>().GetFriendTops(res => {
             if (!res.HasError) {
-                if (gameObject != null) {
+                if (this != null) {
                     UpdateUsers(res.value);
                 }
             }
@@ -82,7 +86,7 @@ public class GameOverContinueController : MonoBehaviour {
 
         InstancePool.Get<ServerLeaderboards>().GetFriendTops(res => {
             if (!res.HasError) {
-                if (gameObject != null) {
+                if (this != null) {
                     UpdateUsers(res.value);
                 }
             }

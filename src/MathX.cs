@@ -5,7 +5,7 @@ public static class MathX
 {
     public static float RoundBy2(float value)
     {
-        return (int)(value * 100) / 100f;
+        return Mathf.Round(value * 100) / 100f;
     }
 
     public static Vector2 RoundBy2(Vector2 v)

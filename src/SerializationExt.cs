@@ -47,7 +47,7 @@ public static class SerializationExt
 			return;
 		
 		Dictionary<string, object> dict = Json.Deserialize(data) as Dictionary<string, object>;
-		saveable.LoadFromDictionary(dict);
+		saveable.Load(dict);
 	}
 
 	public static Dictionary<string, object> SimpleSerialize(this ISerializable obj,int presicion=0)
@@ -312,7 +312,7 @@ public static class SerializationExt
 					else
 					{
 						var something  = (ISerializable)Activator.CreateInstance(itemType);
-						something.LoadFromDictionary(item);
+						something.Load(item);
 						arr.Add(something);
 					}
 				}
@@ -331,8 +331,13 @@ public static class SerializationExt
 				{
 					foreach(Dictionary<string, object> dict in list)
 					{
+						if(dict==null)
+						{
+							resList.Add(null);
+							continue;
+						}
 						var something  = (ISerializable)Activator.CreateInstance(inner);
-						something.LoadFromDictionary(dict);
+						something.Load(dict);
 						resList.Add(something);
 					}
 					resvalue = resList;

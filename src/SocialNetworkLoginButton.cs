@@ -16,8 +16,15 @@ public class SocialNetworkLoginButton : MonoBehaviour
         }
         else
         {
-            social.Initialized += network => { network.Login(); };
+            social.Initialized -= LoginOnInitialized;
+            social.Initialized += LoginOnInitialized;
             social.Init();
         }
+    }
+
+    void LoginOnInitialized(ISocialNetwork network)
+    {
+        network.Initialized -= LoginOnInitialized;
+        network.Login();
     }
 }

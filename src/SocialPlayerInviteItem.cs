@@ -15,7 +15,7 @@ public class SocialPlayerInviteItem : MonoBehaviour
         inviteButton.Init(player);
         player.GetTexture(texture =>
         {
-            if (gameObject != null && playersIcon != null)
+            if (this != null && playersIcon != null)
             {
                 playersIcon.texture = texture;
             }

@@ -51,6 +51,10 @@ public class AdsTests : GameTest
         EngineHost.RunSeconds(0.2f);
         Assert.False(revive.activeSelf);
         Assert.True(other.activeSelf && login.activeSelf);
+        canvas.SetActive(false);
+        canvas.SetActive(true);
+        Assert.True(revive.activeSelf);
+        Assert.False(other.activeSelf);
     }
 
     [Fact]
@@ -59,6 +63,11 @@ public class AdsTests : GameTest
         GameOver(false);
         Assert.False(revive.activeSelf);
         Assert.True(other.activeSelf);
+        EngineHost.RunSeconds(4);
+        Assert.True(other.activeSelf && !login.activeSelf);
+        canvas.SetActive(false);
+        canvas.SetActive(true);
+        Assert.True(revive.activeSelf);
     }
 
     [Fact]

@@ -15,6 +15,8 @@ public class SaveInner : SerializableClass
 {
     public int n;
     public string s;
+    public static int loads;
+    public override void Load(Dictionary<string, object> data) { loads++; base.Load(data); }
 }
 
 public class SaveData : SaveableClass
@@ -24,6 +26,7 @@ public class SaveData : SaveableClass
     public List<int> il; public List<string> sl; public List<bool> bl; public List<float> fl;
     public Vector3 v; public Quaternion q; public ObscuredInt oi; public ObscuredFloat of; public ObscuredBool ob;
     public DateTime d; public SaveInner n; public SaveInner[] na; public List<SaveInner> nl;
+    public override void Load(Dictionary<string, object> data) { SaveInner.loads++; base.Load(data); }
 }
 
 public class SaveComponent : SaveableMonobehaviour
@@ -33,6 +36,7 @@ public class SaveComponent : SaveableMonobehaviour
     public List<int> il; public List<string> sl; public List<bool> bl; public List<float> fl;
     public Vector3 v; public Quaternion q; public ObscuredInt oi; public ObscuredFloat of; public ObscuredBool ob;
     public DateTime d; public SaveInner n; public SaveInner[] na; public List<SaveInner> nl;
+    public override void Load(Dictionary<string, object> data) { SaveInner.loads++; base.Load(data); }
 }
 
 public class GameStateTests : GameTest
@@ -204,8 +208,10 @@ public class GameStateTests : GameTest
             p[1].Load(p[0].Save());
             Same(p[0], p[1]);
             p[0].SaveLocal();
+            SaveInner.loads = 0;
             p[2].LoadFromLocal();
             Same(p[0], p[2]);
+            Assert.Equal(4, SaveInner.loads);
         }
         Assert.DoesNotContain("na", new SaveData().Save().Keys);
     }

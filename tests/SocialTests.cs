@@ -98,6 +98,8 @@ public class SocialTests : GameTest
         sw = Windows.Show(WindowType.SocialNetworkLogin).GetComponent<SwitchSocialButtons>();
         EngineHost.RunFrames(1);
         Assert.True(sw.fbRoot.activeSelf && !sw.vkRoot.activeSelf);
+        EngineHost.RunSeconds(1.1f);
+        Assert.False(sw);
     }
 
     [Fact]

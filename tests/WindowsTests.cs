@@ -85,6 +85,10 @@ public class WindowsTests : GameTest
         Prefab(WindowType.Ok).registerCameraEvents = false;
         Assert.Equal(22, Windows.Show(WindowType.Ok).canvas.sortingOrder);
         Assert.True(a.raycaster.enabled);
+        Prefab(WindowType.OkCancel).depthIsStatic = true;
+        Windows.Show(WindowType.OkCancel).Hide();
+        EngineHost.RunSeconds(1.1f);
+        Assert.Equal(23, Windows.Show(WindowType.Settings).canvas.sortingOrder);
     }
 
     [Fact]

@@ -19,7 +19,8 @@ namespace ObreDor
 
         /// <summary>
         /// Sorting orders go up by depthStep from here. With 20 and 1, the first window gets 21 and
-        /// the second gets 22. Each destroyed window lowers the counter by one step.
+        /// the second gets 22. Each destroyed window without a static depth lowers the counter by one
+        /// step.
         /// </summary>
         private int currentDepth = 20;
 
@@ -78,7 +79,7 @@ namespace ObreDor
 			// Objects that are not windows are ignored.
 			if(win == null) return;
 
-			instance.currentDepth -= instance.depthStep;
+			if(!win.settings.depthIsStatic) instance.currentDepth -= instance.depthStep;
 			win.OnDestroyEvent -= OnWindowDestroy;
 
             var countWindows = windows.Count;

@@ -19,7 +19,7 @@ namespace RoadCrossing
 				{
 						PlayerPrefs.SetFloat (playerPref, currentState);
 						
-						Color color = GetComponent<Image> ().material.color;
+						Color color = GetComponent<Image> ().color;
 						// Above 0.01 the icon is fully opaque. Otherwise it is half transparent to
 						// show muted.
 						if (currentState > 0.01f) {

@@ -11,6 +11,7 @@ namespace ObreDor.Social
 		{
 			SocialNetworkManager.SocialNetworkChanged += ChangedSocialNetwork;
 			ChangedSocialNetwork();
+			if (socialNetwork.IsLoggedIn) Hide();
 		}
 
 		void ChangedSocialNetwork()
