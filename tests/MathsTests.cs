@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 using XB = MathX.Bounds;
 
-// Jobs 1, 2 and 26: facing the camera, oriented-box collision, helpers for callers.
+// Facing the camera, oriented-box collision, helpers for callers.
 public class MathsTests : GameTest
 {
     static void Near(Vector3 e, Vector3 a)

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 19-23: mesh batching, effects pool, tutorial hint, hi-score label, self-running behaviours.
+// Mesh batching, effects pool, tutorial hint, hi-score label, self-running behaviours.
 public class ObjectsTests : GameTest
 {
     // An object with a mesh of separate triangles (3 vertices each) and one material.

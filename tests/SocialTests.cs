@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 5, 6, 7, 24, 25: social log in and out, views that follow it, the tops window, invites, VK users.
+// Social log in and out, views that follow it, the tops window, invites, VK users.
 public class SocialTests : GameTest
 {
     static GameObject LoginButton(SocialNetworkEnum n)

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 3, 4, 11, 16, 17: rating, the rate-me prompt, windows, support mail, localized labels.
+// Rating, the rate-me prompt, windows, support mail, localized labels.
 public class WindowsTests : GameTest
 {
     internal static void Open()
