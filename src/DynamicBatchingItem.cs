@@ -166,14 +166,14 @@ public class DynamicBatchingItem
             }
 
 			// Assign vertices to the mesh
-			if ((mask & AttributeMask.Positions) != 0) m.vertices = verts as Vector3[];
-			if ((mask & AttributeMask.Colors) != 0) m.colors32 = cols as Color32[];
-			if ((mask & AttributeMask.UVs) != 0) m.uv = uv0 as Vector2[];
-			if ((mask & AttributeMask.UV2s) != 0) m.uv2 = uv1 as Vector2[];
-			if ((mask & AttributeMask.Normals) != 0) m.normals = normals as Vector3[];
-			if ((mask & AttributeMask.Tangents) != 0) m.tangents = tans as Vector4[];
-			if ((mask & AttributeMask.BoneWeights) != 0) m.boneWeights = boneWeights as BoneWeight[];
-			if ((mask & AttributeMask.Bindposes) != 0) m.bindposes = bindPoses as Matrix4x4[];
+			if ((mask & AttributeMask.Positions) != 0) m.vertices = verts;
+			if ((mask & AttributeMask.Colors) != 0) m.colors32 = cols;
+			if ((mask & AttributeMask.UVs) != 0) m.uv = uv0;
+			if ((mask & AttributeMask.UV2s) != 0) m.uv2 = uv1;
+			if ((mask & AttributeMask.Normals) != 0) m.normals = normals;
+			if ((mask & AttributeMask.Tangents) != 0) m.tangents = tans;
+			if ((mask & AttributeMask.BoneWeights) != 0) m.boneWeights = boneWeights;
+			if ((mask & AttributeMask.Bindposes) != 0) m.bindposes = bindPoses;
 
 			m.triangles = indices.ToArray();
 			m.RecalculateBounds();

@@ -109,7 +109,7 @@ public class MonoBehaviourExt : MonoBehaviour {
 	}
 	
 	static private T INTERNAL_Clone<T>(T source) where T : MonoBehaviourExt{
-		return UnityEngine.Object.Instantiate((UnityEngine.Object)source) as T;
+		return UnityEngine.Object.Instantiate(source);
 	}
 
 	/*********************/

@@ -296,7 +296,7 @@ public static class SerializationExt
 				{
 					arr.SetValue(Convert.ChangeType(list[i], itemType), i);
 				}
-				resvalue = (object)arr as Array;
+				resvalue = arr;
 			}
 			else if(typeof(ISerializable).IsAssignableFrom(itemType))
 			{

@@ -105,7 +105,7 @@ public class TopScrollManager : ScrollViewDelegate
 
     public override GameObject ObjectAtIndex(int index)
     {
-        var item = Instantiate(prefab) as SocialPlayerScrollItem;
+        var item = Instantiate(prefab);
         var user = players[index];
 
         item.placeLabel.text = (index + 1).ToString();

@@ -39,7 +39,7 @@ namespace ObreDor
                 text = Localization.Get("ErrorDescKey");
             }
 
-            errorWindow = OneButtonWindow.Show(Localization.Get("ErrorTitleKey"), text, (Texture)null);
+            errorWindow = OneButtonWindow.Show(Localization.Get("ErrorTitleKey"), text, null);
             return errorWindow;
         }
 

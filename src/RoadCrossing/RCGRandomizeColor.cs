@@ -8,7 +8,7 @@ namespace RoadCrossing
 				void Start ()
 				{
 						//RENDERER
-						int colorIndex = Mathf.FloorToInt ((float)Random.Range (0, colorList.Length));
+						int colorIndex = Mathf.FloorToInt (Random.Range (0, colorList.Length));
 			
 
 						Component[] renderers = this.GetComponentsInChildren (typeof(Renderer));
