@@ -47,14 +47,12 @@ public static class MathX
 
     public static float GetPercentFrom(float percent, float value)
     {
-        float ret = value * percent;
-        return ret;
+        return value * percent;
     }
 
     public static int GetPercentFrom(float percent, int value)
     {
-        int ret = Mathf.FloorToInt(value * percent);
-        return ret;
+        return Mathf.FloorToInt(value * percent);
     }
 
     public static int GetPercentFrom(int percent, int value)
@@ -224,39 +222,33 @@ public static class MathX
         public Vector3 GetForwardPoint(Vector3 side)
         {
             var l = new Vector3(0, 0, extents.z) + side;
-            var r = center + rotation * l;
-            return r;
+            return center + rotation * l;
         }
 
         public Vector3 GetForwardPointRight()
         {
-            var g = GetForwardPoint(new Vector3(extents.x, 0, 0));
-            return g;
+            return GetForwardPoint(new Vector3(extents.x, 0, 0));
         }
 
         public Vector3 GetForwardPointLeft()
         {
-            var g = GetForwardPoint(new Vector3(-extents.x, 0, 0));
-            return g;
+            return GetForwardPoint(new Vector3(-extents.x, 0, 0));
         }
 
         public Vector3 GetBackPoint(Vector3 side)
         {
             var l = new Vector3(0, 0, -extents.z) - side;
-            var r = center + rotation * l;
-            return r;
+            return center + rotation * l;
         }
 
         public Vector3 GetBackPointRight()
         {
-            var g = GetBackPoint(new Vector3(-extents.x, 0, 0));
-            return g;
+            return GetBackPoint(new Vector3(-extents.x, 0, 0));
         }
 
         public Vector3 GetBackPointLeft()
         {
-            var g = GetBackPoint(new Vector3(extents.x, 0, 0));
-            return g;
+            return GetBackPoint(new Vector3(extents.x, 0, 0));
         }
 
         public bool IsBack(MathX.Bounds current, MathX.Bounds before, bool debug = false)

@@ -246,8 +246,7 @@ public static class SerializationExt
 		}
 		else if(type == typeof(DateTime) && (value is string))
 		{
-			var res = Convert.ToDateTime(value);
-			resvalue = res;
+			resvalue = Convert.ToDateTime(value);
 		}
 		else if(type.IsPrimitive)
 		{
@@ -255,8 +254,7 @@ public static class SerializationExt
 		}
 		else if(type == typeof(ObscuredInt) && (value is System.Int64 || value is int))
 		{
-			var tmp = Convert.ToInt32(value);
-			ObscuredInt res = tmp;
+			ObscuredInt res = Convert.ToInt32(value);
 			resvalue = res;
 		}
 		else if(type.IsEnum && (value is System.Int64 || value is int))
@@ -265,8 +263,7 @@ public static class SerializationExt
 		}
 		else if(type==typeof(ObscuredFloat))
 		{
-			var tmp = Convert.ToSingle(value);
-			ObscuredFloat res = tmp;
+			ObscuredFloat res = Convert.ToSingle(value);
 			resvalue = res;
 		}
 		else if(type==typeof(ObscuredBool) && value is bool)

@@ -94,10 +94,7 @@ public class StaticBatchingItem
 
         foreach (KeyValuePair<Material, BatchItem> item in batchItems)
         {
-            Material k = item.Key;
-            BatchItem v = item.Value;
-
-            retMeshList.AddRange(v.Batch(k));
+            retMeshList.AddRange(item.Value.Batch(item.Key));
         }
 
         batchItems.Clear();
@@ -176,8 +173,7 @@ public class StaticBatchingItem
 
             public void Add(Transform root, Mesh mesh)
             {
-                CombineInstance instance;
-                instance = new CombineInstance();
+                CombineInstance instance = new CombineInstance();
                 instance.mesh = mesh;
                 instance.transform = root.localToWorldMatrix;
 
