@@ -101,13 +101,13 @@ public class GameOverContinueController : MonoBehaviour {
     private void UpdateUsers(List<LeaderboardUser> list)
     {
         // Shows at most three rows, so miniTop must have at least that many entries.
-        int num = Mathf.Min(3, list.Count);
+        int count = Mathf.Min(3, list.Count);
 
         if (miniTop == null) {
             return;
         }
 
-        for (int i = 0; i < num; i++) {
+        for (int i = 0; i < count; i++) {
             miniTop[i].gameObject.SetActive(true);
 
             LeaderboardUser leaderboardUser = list[i];

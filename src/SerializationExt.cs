@@ -222,8 +222,8 @@ public static class SerializationExt
 	public static object ConvertList(object value, Type type)
 	{
 		var listType = typeof(List<>);
-		var makeme = listType.MakeGenericType(GetBaseType(type));	
-		System.Collections.IList resList  = (System.Collections.IList)Activator.CreateInstance(makeme);
+		var resListType = listType.MakeGenericType(GetBaseType(type));	
+		System.Collections.IList resList  = (System.Collections.IList)Activator.CreateInstance(resListType);
 		var list = value as List<object>;
 		foreach(var val in list)
 		{
@@ -308,9 +308,9 @@ public static class SerializationExt
 					}
 					else
 					{
-						var something  = (ISerializable)Activator.CreateInstance(itemType);
-						something.Load(item);
-						arr.Add(something);
+						var element = (ISerializable)Activator.CreateInstance(itemType);
+						element.Load(item);
+						arr.Add(element);
 					}
 				}
 				resvalue = arr.ToArray(itemType);
@@ -333,9 +333,9 @@ public static class SerializationExt
 							resList.Add(null);
 							continue;
 						}
-						var something  = (ISerializable)Activator.CreateInstance(inner);
-						something.Load(dict);
-						resList.Add(something);
+						var element = (ISerializable)Activator.CreateInstance(inner);
+						element.Load(dict);
+						resList.Add(element);
 					}
 					resvalue = resList;
 				}

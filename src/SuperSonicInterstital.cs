@@ -17,9 +17,9 @@ public class SuperSonicInterstital : IInterstitialAds {
     
     
 
-    void ISAvailability(bool obj)
+    void ISAvailability(bool isAvailable)
     {
-        available = obj;
+        available = isAvailable;
     }
 
     void ISClose()

@@ -11,7 +11,7 @@ public class SuperSonicVideoAds : IVideoAds
 		SupersonicEvents.onRewardedVideoAdRewardedEvent += RewardedVideoFinished;
 	}
 
-	private void RewardedVideoFinished (SupersonicPlacement arg1)
+	private void RewardedVideoFinished (SupersonicPlacement placement)
 	{
 		completedAction.CallCallback(ShowResult.Finished);
 	}
