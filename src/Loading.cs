@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using ObreDor.Constants;
 
 public class Loading : MonoBehaviour
 {
@@ -15,7 +16,7 @@ public class Loading : MonoBehaviour
     public static void LoadLast()
     {
         Time.timeScale = 1;
-        Application.LoadLevel("Loading");
+        Application.LoadLevel(Scenes.LOADING);
     }
 
     void Start()
