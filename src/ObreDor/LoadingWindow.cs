@@ -1,7 +1,5 @@
 namespace ObreDor
 {
-    using UnityEngine;
-
     public class LoadingWindow
     {
         static Window loadingWindow;
